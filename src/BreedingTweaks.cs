@@ -1,7 +1,6 @@
 using BepInEx;
 using HarmonyLib;
 using Jotunn.Utils;
-using Jotunn.Managers;
 using System.Reflection;
 using UnityEngine;
 

@@ -1,4 +1,5 @@
 using BepInEx.Configuration;
+using Jotunn.Configs;
 using System.Linq;
 using System.Globalization;
 using UnityEngine;
