@@ -19,11 +19,11 @@ public static class Configs
         // The range caps the chance at 100, where the roll in the procreate prefix always
         // succeeds.
         ChanceForOneLevelHigher = config.Bind("General", GenerateConfigKey("ChanceForOneLevelHigher", "%"), 10,
-            new ConfigDescription($"Determines the chance that newborn offspring will be one level higher than its parent.\nVanilla default value: 0%.", new AcceptableValueRange<int>(0, 100), IsAdminOnly));
+            new ConfigDescription("Determines the chance that newborn offspring will be one level higher than its parent.\nVanilla default value: 0%.", new AcceptableValueRange<int>(0, 100), IsAdminOnly));
         MaxCreatureLevel = config.Bind("General", GenerateConfigKey("MaxCreatureLevel"), 3,
-            new ConfigDescription($"Determines the maximum level of newborn offspring.\nVanilla default value: 3 (2 stars).", new AcceptableValueRange<int>(2, 20), IsAdminOnly));
+            new ConfigDescription("Determines the maximum level of newborn offspring.\nVanilla default value: 3 (2 stars).", new AcceptableValueRange<int>(2, 20), IsAdminOnly));
         MaxCreaturesCount = config.Bind("General", GenerateConfigKey("MaxCreaturesCount"), 8,
-            new ConfigDescription($"Determines the maximum number of creatures per cubic space.\nA cubic space means within 10 meters of the creature. Before procreating, it counts nearby creatures and will not procreate if the count meets or exceeds this limit (e.g. 8 nearby creatures with a limit of 8).\nVanilla default value: 4.", new AcceptableValueRange<int>(2, 40), IsAdminOnly));
+            new ConfigDescription("Determines the maximum number of creatures per cubic space.\nA cubic space means within 10 meters of the creature. Before procreating, it counts nearby creatures and will not procreate if the count meets or exceeds this limit (e.g. 8 nearby creatures with a limit of 8).\nVanilla default value: 4.", new AcceptableValueRange<int>(2, 40), IsAdminOnly));
         CustomCreatureCounts = config.Bind("General", GenerateConfigKey("CustomCreatureCounts"), string.Empty,
             new ConfigDescription(
                 "Sets maximum nearby creature counts for specific creature prefabs.\n\nUsage: prefab_name:count,prefab_name:count\nExample: Wolf:7,Boar:3\n\n- Listed prefabs override Max Creatures Count.\n- Unlisted prefabs use Max Creatures Count.\n- Leave empty to use the global limit for all creatures.\n- Use prefab names, not translated names (case-insensitive).\n- Use whole numbers from 2 to 40.\n- Separate entries with commas.\n- Invalid entries are ignored; first valid entry wins.\n- Applies on spawn or load; reload the world for existing creatures.",
